@@ -137,6 +137,62 @@ public class HTAnimationFile
 		return diffs;
 	}
 	
+	/// <summary>
+	/// Builds the clip from animationData, an object whose keys are bone names and whose values are frames
+	/// [x, y, z, w] of the bone's localRotation, frame k at k x framesporsegundos seconds. Bones that Hugo
+	/// lacks are logged and left out. The clip is added to the player's Animation under animationName, and
+	/// the callback is called with that name.
+	/// </summary>
+	public virtual void makeAnimation(global::Boo.Lang.ICallable callback)
+	{
+		if (!clip)
+		{
+			return;
+		}
+		JSONNode dados = JSON.Parse(animationData);
+		global::UnityScript.Lang.Array ossosDados = new global::UnityScript.Lang.Array();
+		foreach (string osso in dados.Keys)
+		{
+			ossosDados.Add(osso);
+		}
+		global::UnityScript.Lang.Array ossosAusentes = differencesArray(ossosDados, AllOssosHugo);
+		foreach (object osso in ossosAusentes)
+		{
+			Debug.LogError("O osso " + osso + " nao existe no Hugo.");
+		}
+		// The curves' paths are relative to the player, so its own name is dropped from the full path.
+		string raiz = "/" + p.name + "/";
+		foreach (string osso in dados.Keys)
+		{
+			if (ossosAusentes.Contains(osso))
+			{
+				continue;
+			}
+			JSONNode frames = dados[osso];
+			frameTotal = frames.Count;
+			aCurvaX = new AnimationCurve();
+			aCurvaY = new AnimationCurve();
+			aCurvaZ = new AnimationCurve();
+			aCurvaW = new AnimationCurve();
+			for (int k = 0; k < frameTotal; k++)
+			{
+				float tempo = k * framesporsegundos;
+				aCurvaX.AddKey(new Keyframe(tempo, frames[k][0].AsFloat));
+				aCurvaY.AddKey(new Keyframe(tempo, frames[k][1].AsFloat));
+				aCurvaZ.AddKey(new Keyframe(tempo, frames[k][2].AsFloat));
+				aCurvaW.AddKey(new Keyframe(tempo, frames[k][3].AsFloat));
+			}
+			string path = descobrirPath(osso).Substring(raiz.Length);
+			clip.SetCurve(path, typeof(Transform), "localRotation.x", aCurvaX);
+			clip.SetCurve(path, typeof(Transform), "localRotation.y", aCurvaY);
+			clip.SetCurve(path, typeof(Transform), "localRotation.z", aCurvaZ);
+			clip.SetCurve(path, typeof(Transform), "localRotation.w", aCurvaW);
+		}
+		clip.name = makeLocalAnimation ? nameAnimation : animationName;
+		p.GetComponent<Animation>().AddClip(clip, animationName);
+		callback.Call(new object[] { animationName });
+	}
+	
 	public virtual AnimationClip getAnimationFile()
 	{
 		return clip;

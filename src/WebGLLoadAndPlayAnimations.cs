@@ -294,8 +294,7 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 		
 		montarLegenda("Olá! Tudo bem? Meu nome é Hugo e eu vou ajudar você a traduzir quase tudo para Libras. Clique aqui para traduzir texto ou áudio para Libras, aproveite bastante!");
 		
-		// Loads tutorial clips 0 to 24, 25 in all. totalAnimacoes is set to 24 below, so playback
-		// stops before the last clip plays.
+		// Loads tutorial clips 0 to 24, 25 in all, and plays them all below.
 		for(int i = 0;i <= 24;i++){
 			
 			string nameAnim = "novotutorial_"+i;
@@ -309,16 +308,17 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 			print("add "+nameAnim+" to playList!");
 		}
 		
-		// This pause gives the clips time to be in place before the flags are set. The sequence
-		// itself is started elsewhere, for example by tocarLoop or the PLAY button.
+		// This pause gives the clips time to be in place before the flags are set and the sequence
+		// starts.
 		yield return new WaitForSeconds (2.5f);
 		
 		try{
 			
 			animacoesCriadas = true;
 			pararAnimacoes = false;
-			totalAnimacoes = 24;
+			totalAnimacoes = 25;
 			totalAnimacoesTocadas = 0;
+			StartCoroutine (playAnimationSequence());
 			
 		}catch(Exception err){
 			
@@ -799,10 +799,11 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 	
 	public IEnumerator montarLinhas(object dados) {
 		
-		// Each non-empty line has the form "index,@clip". Only the first character of the second
-		// field is passed on, so a clip name longer than one character after "@" is cut short.
-		// With "3,@a", key "3" gets resource "a".
+		// Each non-empty line has the form "index,@clip", and the whole clip field is passed on.
+		// With "3,@a", key "3" gets resource "a"; totalAnimacoes ends as the count of clips added.
 		String[] resultadoFinal = dados.ToString().Split("\n"[0]);
+		
+		totalAnimacoes = 0;
   
 		for (int l = 0;l<resultadoFinal.Length;l++){
 		
@@ -813,7 +814,7 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 				// coroutine and skips the remaining lines.
 				nomeGestual = nomeAnimacao[1].ToString();
 				
-				StartCoroutine (criarLetras(nomeAnimacao[0].ToString(), nomeGestual[0]) );
+				StartCoroutine (criarLetras(nomeAnimacao[0].ToString(), nomeGestual) );
 
 			}
 		}
@@ -826,6 +827,7 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 			if(teste != String.Empty){
 				AnimationClip clip = Resources.Load(teste) as AnimationClip;
 				GetComponent<Animation>().AddClip(clip, nomeAnimacao.ToString());
+				totalAnimacoes ++;
 				// Playback starts when clip "0" is added. Lines are handled in order, so if line
 				// "0" comes first, the clips after it are added while the sequence is already
 				// running.
@@ -852,6 +854,8 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 		animation.makeAnimation(new AnimationReadyCallback(
 		
 			 delegate(string name){
+				
+				totalAnimacoes ++;
 				
 				// Playback starts only after clip "0" is ready. Clips finished later are added
 				// while the sequence is already running.

@@ -1,0 +1,3 @@
+namespace CompilerGenerated {
+	delegate void ThreadDataHandler(ThreadData data);
+}

@@ -5,8 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Text;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -27,29 +25,15 @@ public abstract class TesteCena : IDisposable
 	public void Dispose() => Console.SetOut(console);
 
 	/// <summary>The translation service stand-in.</summary>
-	protected static string Servico => servico ??= Ouvir(porta => ServidorTraducao.Iniciar(porta));
+	protected static string Servico => servico ??= Ouvir(ServidorTraducao.Traduzir);
 
 	/// <summary>A service that answers respostaFixa to every phrase.</summary>
-	protected static string ServicoFixo => servicoFixo ??= Ouvir(porta =>
-	{
-		HttpListener ouvinte = new HttpListener();
-		ouvinte.Prefixes.Add("http://127.0.0.1:" + porta + "/");
-		ouvinte.Start();
-		new Thread(() =>
-		{
-			while (true)
-			{
-				HttpListenerResponse resposta = ouvinte.GetContext().Response;
-				resposta.OutputStream.Write(Encoding.UTF8.GetBytes(respostaFixa));
-				resposta.Close();
-			}
-		}) { IsBackground = true }.Start();
-	});
+	protected static string ServicoFixo => servicoFixo ??= Ouvir(frase => respostaFixa);
 
-	static string Ouvir(Action<int> iniciar)
+	static string Ouvir(Func<string, string> responder)
 	{
 		int porta = PortaLivre();
-		iniciar(porta);
+		ServidorTraducao.Iniciar(porta, responder);
 		return "http://127.0.0.1:" + porta + "/";
 	}
 

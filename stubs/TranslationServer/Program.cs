@@ -11,32 +11,33 @@ using System.Text;
 using System.Threading;
 using System.Web;
 
-ServidorTraducao.Iniciar(int.Parse(args[0]));
+ServidorTraducao.Iniciar(int.Parse(args[0]), ServidorTraducao.Traduzir);
 Console.WriteLine("translation service stand-in on http://127.0.0.1:" + args[0] + "/");
 Thread.Sleep(Timeout.Infinite);
 
 public static class ServidorTraducao
 {
-	public static HttpListener Iniciar(int porta)
+	/// <summary>Answers each POST with responder(the phrase).</summary>
+	public static HttpListener Iniciar(int porta, Func<string, string> responder)
 	{
 		HttpListener ouvinte = new HttpListener();
 		ouvinte.Prefixes.Add("http://127.0.0.1:" + porta + "/");
 		ouvinte.Start();
-		new Thread(() => { while (true) Atender(ouvinte.GetContext()); }) { IsBackground = true }.Start();
+		new Thread(() => { while (true) Atender(ouvinte.GetContext(), responder); }) { IsBackground = true }.Start();
 		return ouvinte;
 	}
 
-	static void Atender(HttpListenerContext contexto)
+	static void Atender(HttpListenerContext contexto, Func<string, string> responder)
 	{
 		var campos = HttpUtility.ParseQueryString(new StreamReader(contexto.Request.InputStream).ReadToEnd());
 		Console.WriteLine("service got: " + string.Join(" ", campos.AllKeys.Select(c => c + "=" + string.Join(",", campos.GetValues(c)))));
-		byte[] resposta = Encoding.UTF8.GetBytes(Traduzir(campos["textoParaTraducao"] ?? string.Empty));
+		byte[] resposta = Encoding.UTF8.GetBytes(responder(campos["textoParaTraducao"] ?? string.Empty));
 		contexto.Response.ContentType = "text/plain; charset=utf-8";
 		contexto.Response.OutputStream.Write(resposta);
 		contexto.Response.Close();
 	}
 
-	static string Traduzir(string frase)
+	public static string Traduzir(string frase)
 	{
 		string semAcentos = new string(frase.ToLower().Normalize(NormalizationForm.FormD)
 			.Where(c => CharUnicodeInfo.GetUnicodeCategory(c) != UnicodeCategory.NonSpacingMark).ToArray());

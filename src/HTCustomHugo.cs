@@ -149,11 +149,11 @@ public class HTCustomHugo
 		if (!Equals(camisa, string.Empty))
 		{
 			Texture tex = Resources.Load((string)(camisa)) as Texture;
-			// Only "1" and "3" map to long shirts; every other value, including "4" and unknown
-			// types that setCamisa shows as the long shirt, gets the texture on the short shirt.
-			if (tipo_camisa == "1")
+			// "2" maps to the short shirt and "3" to the long one without tie; every other value,
+			// as in setCamisa, gets the texture on the long shirt.
+			if (tipo_camisa == "2")
 			{
-				MeshCamisaLonga.GetComponent<Renderer>().material.mainTexture = tex;
+				MeshCamisaCurta.GetComponent<Renderer>().material.mainTexture = tex;
 			}
 			else if (tipo_camisa == "3")
 			{
@@ -161,7 +161,7 @@ public class HTCustomHugo
 			}
 			else
 			{
-				MeshCamisaCurta.GetComponent<Renderer>().material.mainTexture = tex;
+				MeshCamisaLonga.GetComponent<Renderer>().material.mainTexture = tex;
 			}
 		}
 		else

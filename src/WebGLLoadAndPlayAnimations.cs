@@ -503,7 +503,10 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 					
 					AnimationState anim = GetComponent<Animation>()[t.ToString()];
 					
-					while(anim!=null) GetComponent<Animation>().RemoveClip(t.ToString());
+					while(anim!=null){
+						GetComponent<Animation>().RemoveClip(t.ToString());
+						anim = GetComponent<Animation>()[t.ToString()];
+					}
 					
 					t ++;
 				}else{
@@ -923,8 +926,8 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 					isFirst = true;
 				}else{
 					
-					// A missing key is not counted. If a clip index is absent, the loop never
-					// reaches totalAnimacoes and never stops on its own.
+					// A missing key is not counted: the loop waits a frame for it, as clips
+					// built later are added while the sequence is already running.
 					if(GetComponent<Animation>()[animaAtual as String]){
 
 						GetComponent<Animation>()[animaAtual as String].wrapMode = WrapMode.ClampForever; 
@@ -932,6 +935,9 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 						yield return new WaitForSeconds ( GetComponent<Animation>()[animaAtual as String].length);
 						
 						totalAnimacoesTocadas ++;
+					}else{
+						
+						yield return null;
 					}
 					
 				}

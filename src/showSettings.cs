@@ -63,7 +63,7 @@ public class showSettings : MonoBehaviour {
 		speed = 0.5f * (640f / Screen.width);
 		
 		//se a plataforma for desktop exibir o slider
-		if(Application.platform == RuntimePlatform.OSXDashboardPlayer || Application.platform == RuntimePlatform.WindowsPlayer)
+		if(Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.WindowsPlayer)
 			setShowSpeed(true);
 		
 	}

@@ -36,6 +36,8 @@ public class EntradaTestes : TesteCena
 		Montar(RuntimePlatform.Android);
 		Executar("send Hugo setFlagDebug true", "click 640 360 2");
 		Assert.Equal("Qualquer texto", Tela);
+		Montar(RuntimePlatform.OSXPlayer);
+		Assert.Contains("service got: textoParaTraducao=Oi\n", Executar("send Hugo setURLServidor " + Servico, "click 640 360 2", "click 300 590", "type Oi", "click 1100 590"));
 	}
 
 	[Fact]

@@ -60,10 +60,8 @@ namespace UnityEngine
 			state.clip = clip;
 		}
 
-		public void RemoveClip(string clipName)
-		{
-			if (states.Remove(clipName, out AnimationState state)) DestroyObject(state);
-		}
+		// A state that a script still holds is left as it was.
+		public void RemoveClip(string clipName) => states.Remove(clipName);
 
 		// The fade takes no time: the state plays from its start at once.
 		public void CrossFade(string animation, float fadeLength = 0.3f)

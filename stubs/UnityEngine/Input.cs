@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	public enum KeyCode { Space, UpArrow, DownArrow, RightArrow, LeftArrow }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, OSXDashboardPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor, WebGLPlayer }
+	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor, WebGLPlayer }
 	public enum DeviceType { Unknown, Handheld, Console, Desktop }
 
 	public struct Touch

@@ -527,6 +527,8 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 	public void loadHTText(object textobaixado){
 		
 		carregando = false;
+		
+		pararAnimacoes = false;
 
 		StartCoroutine (montarLinhas(textobaixado));	
 	}

@@ -55,6 +55,7 @@ public class TraducaoTestes : TesteCena
 		Assert.Equal(new[] { "o", "l", "a", "repouso" }, Clipes(saida));
 		Assert.Contains("screen: Qualquer texto | Olá", saida);
 		Assert.DoesNotContain("saveInHistory", saida);
+		Assert.Equal(new[] { "b", "a", "repouso" }, Clipes(Executar(@"send Hugo loadHTText 0,@b\n1,@a")));
 	}
 
 	[Fact]

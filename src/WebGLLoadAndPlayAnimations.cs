@@ -68,6 +68,7 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 	private UnityScript.Lang.Array AllOssosHugo;
 	private UnityScript.Lang.Array AllOssosClip;
 	private bool pararAnimacoes;
+	private Coroutine sequenciaAtual;
 	
 	private WWW download;
 	private string urlRequisicao = String.Empty;//Se nao passado usa o do servdito um novo pode ser passado via script durante o projeto
@@ -271,7 +272,7 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 			}
 			
 			if(GUI.Button (new Rect (130,Screen.height - 70,100,60), "PLAY")){
-				StartCoroutine (playAnimationSequence());
+				sequenciaAtual = StartCoroutine (playAnimationSequence());
 			}
 			if(GUI.Button (new Rect (240,Screen.height - 70,100,60), "MAKE")){
 				setURLServidor("http://translation.example/");
@@ -318,7 +319,7 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 			pararAnimacoes = false;
 			totalAnimacoes = 25;
 			totalAnimacoesTocadas = 0;
-			StartCoroutine (playAnimationSequence());
+			sequenciaAtual = StartCoroutine (playAnimationSequence());
 			
 		}catch(Exception err){
 			
@@ -795,7 +796,7 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 	   animacoesCriadas = true;
 	   
 		try {
-			StartCoroutine (playAnimationSequence());
+			sequenciaAtual = StartCoroutine (playAnimationSequence());
 		} catch (Exception err) {
 			util.debugHT(err.Message);
 		}
@@ -838,7 +839,7 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 				// running.
 				if(nomeAnimacao.ToString() == "0"){
 					animacoesCriadas = true;
-					StartCoroutine (playAnimationSequence());
+					sequenciaAtual = StartCoroutine (playAnimationSequence());
 				}
 			}
 			
@@ -869,7 +870,7 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 					animacoesCriadas = true;
 					
 					try {
-						StartCoroutine (playAnimationSequence());
+						sequenciaAtual = StartCoroutine (playAnimationSequence());
 					} catch (Exception e) {
 						print(e.ToString());
 					}
@@ -906,8 +907,8 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 		print("playAnimationSequence running!");
 		
 		// Playback only happens when there is more than one clip. The loop runs until
-		// pararAnimacoes is set, either by pararTodasAnimacoes or once the count of played clips
-		// reaches totalAnimacoes.
+		// pararAnimacoes is set, either by pararTodasAnimacoes, which also stops this coroutine, or
+		// once the count of played clips reaches totalAnimacoes.
 		if(GetComponent<Animation>().GetClipCount() > 1){
 
 			while(pararAnimacoes == false){
@@ -995,7 +996,7 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 			totalAnimacoesTocadas = 0;
 			pararAnimacoes = false;
 			_Subtitle.SendMessage("setSubtitleMarquee" , textoLegenda);
-			StartCoroutine (playAnimationSequence());
+			sequenciaAtual = StartCoroutine (playAnimationSequence());
 		}else{
 			StartCoroutine (pararTodasAnimacoes());
 			_Camera.SendMessage("showShareButton",String.Empty);
@@ -1009,6 +1010,8 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 		tocandoLoop = false;
 		
 		pararAnimacoes = true;
+		
+		if(sequenciaAtual != null) StopCoroutine (sequenciaAtual);
 		
 		_Camera.SendMessage("stopAnimacao",String.Empty);
 		

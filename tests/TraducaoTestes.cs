@@ -56,6 +56,10 @@ public class TraducaoTestes : TesteCena
 		Assert.Contains("screen: Qualquer texto | Olá", saida);
 		Assert.DoesNotContain("saveInHistory", saida);
 		Assert.Equal(new[] { "b", "a", "repouso" }, Clipes(Executar(@"send Hugo loadHTText 0,@b\n1,@a")));
+		// A code sent while another plays is played whole.
+		cena.hugo.SendMessage("PlayCodigo", "Oi/0,@o\n1,@i");
+		QuadrosAte("Hugo plays 0 (o)");
+		Assert.Equal(new[] { "repouso", "o", "l", "a", "repouso" }, Clipes(Executar(@"send Hugo PlayCodigo Olá/0,@o\n1,@l\n2,@a")));
 	}
 
 	[Fact]

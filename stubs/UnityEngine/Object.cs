@@ -81,6 +81,7 @@ namespace UnityEngine
 		internal bool awoken, started;
 
 		public Coroutine StartCoroutine(IEnumerator routine) => EngineLoop.Start(routine);
+		public void StopCoroutine(Coroutine routine) => routine.done = true;
 		public static void print(object message) => Debug.Log(message);
 	}
 
@@ -217,7 +218,7 @@ namespace UnityEngine
 			foreach (Coroutine c in coroutines.ToList())
 			{
 				if ((c.wait is WaitForEndOfFrame) != endOfFrame) continue;
-				if (endOfFrame || c.frame < Time.frameCount && (c.wait is WaitForSeconds ? Time.time >= c.resumeAt : !(c.wait is Coroutine other) || other.done))
+				if (!c.done && (endOfFrame || c.frame < Time.frameCount && (c.wait is WaitForSeconds ? Time.time >= c.resumeAt : !(c.wait is Coroutine other) || other.done)))
 					Step(c);
 			}
 			coroutines.RemoveAll(c => c.done);

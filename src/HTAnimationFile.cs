@@ -33,7 +33,7 @@ public class HTAnimationFile
 	private int frameTotal;
 	private Keyframe antigoF = new Keyframe(0f, 0f);
 	private Keyframe novoF = new Keyframe(0f, 0f);
-	private float framesporsegundos;
+	private float segundosPorFrame;
 	
 	public HTAnimationFile()
 	{
@@ -68,7 +68,7 @@ public class HTAnimationFile
 		// data and player are all set.
 		if (!String.IsNullOrEmpty(animationName) & !String.IsNullOrEmpty(animationData) & p)
 		{
-			framesporsegundos = 0.05f;
+			segundosPorFrame = 0.05f;
 			clip = new AnimationClip();
 			// Marked legacy so the clip can be played by the legacy Animation component rather
 			// than an Animator.
@@ -139,7 +139,7 @@ public class HTAnimationFile
 	
 	/// <summary>
 	/// Builds the clip from animationData, an object whose keys are bone names and whose values are frames
-	/// [x, y, z, w] of the bone's localRotation, frame k at k x framesporsegundos seconds. Bones that Hugo
+	/// [x, y, z, w] of the bone's localRotation, frame k at k x segundosPorFrame seconds. Bones that Hugo
 	/// lacks are logged and left out. The clip is added to the player's Animation under animationName, and
 	/// the callback is called with that name.
 	/// </summary>
@@ -176,7 +176,7 @@ public class HTAnimationFile
 			aCurvaW = new AnimationCurve();
 			for (int k = 0; k < frameTotal; k++)
 			{
-				float tempo = k * framesporsegundos;
+				float tempo = k * segundosPorFrame;
 				aCurvaX.AddKey(new Keyframe(tempo, frames[k][0].AsFloat));
 				aCurvaY.AddKey(new Keyframe(tempo, frames[k][1].AsFloat));
 				aCurvaZ.AddKey(new Keyframe(tempo, frames[k][2].AsFloat));

@@ -26,7 +26,7 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 	private bool capturarAnimacao;
 	
 	public string stringToEdit;
-	private object fileNameA;
+	private object urlServidor;
 	
 	private AnimationClip clip;
 	
@@ -45,7 +45,7 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 	private bool capturando;
 	private bool carregando;
 	
-	private float framesporsegundos;
+	private float segundosPorFrame;
 	private float velocidade;
 	private int maxFrames;
 	private object campoPost;
@@ -218,13 +218,13 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 		
 		// The default endpoint applies unless a platform flag replaces it. Mobile is checked last,
 		// so its endpoint wins over the others. setURLServidor can change it later.
-		fileNameA = "//translation.example/";
+		urlServidor = "//translation.example/";
 		
-		if(isRunningEditor)fileNameA =  "http://ws.example/traduzirPorIdComLegenda" ;
+		if(isRunningEditor)urlServidor =  "http://ws.example/traduzirPorIdComLegenda" ;
 		
-		if(isRunningWeb)fileNameA =  "//translation.example/" ;
+		if(isRunningWeb)urlServidor =  "//translation.example/" ;
 		
-		if(isMobielApp)fileNameA =  "http://translation.example/" ;
+		if(isMobielApp)urlServidor =  "http://translation.example/" ;
 
 		campoPost = "textoParaTraducao";
 		
@@ -233,7 +233,7 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 		carregando = false;
 
 		// Used only to work out the blend durations in playAnimationSequence.
-		framesporsegundos = 0.05f;
+		segundosPorFrame = 0.05f;
 		velocidade = 1f;
 
 		AllOssosClip = new UnityScript.Lang.Array();
@@ -416,8 +416,8 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 	}
 	
 	public void setURLServidor(object urlServer){
-		fileNameA = urlServer;
-		util.debugHT("SERVIDOR ALTERADO: "+fileNameA);
+		urlServidor = urlServer;
+		util.debugHT("SERVIDOR ALTERADO: "+urlServidor);
 	}
 	
 	public IEnumerator PlayFrase(object frase)
@@ -437,7 +437,7 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 		yield return StartCoroutine (ClearWWW());
 		
 		try {
-			StartCoroutine(loadHTfile(fileNameA, frase));
+			StartCoroutine(loadHTfile(urlServidor, frase));
 		} catch (Exception err) {
 			util.debugHT("loadHTfile -->"+err.Message);
 		}
@@ -739,16 +739,16 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 		// The text is split on single spaces and each word gets a space clip before it, except the
 		// first. Clips are keyed "0", "1", … in play order, and totalAnimacoes ends as the count
 		// of clips added.
-		String[] expRegular = dados.ToString().Trim().Split(" "[0]);
+		String[] palavras = dados.ToString().Trim().Split(" "[0]);
 		
 		char[] arrayManipulacaoPalavras = null;
 		
 		totalAnimacoesTocadas = 0;
 		totalAnimacoes = 0;
 
-		for(int k = 0;k< expRegular.Length;k++){
+		for(int k = 0;k< palavras.Length;k++){
 			
-			arrayManipulacaoPalavras = expRegular[k].ToString().ToCharArray();
+			arrayManipulacaoPalavras = palavras[k].ToString().ToCharArray();
 			
 			if(k > 0){
 				
@@ -829,9 +829,9 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 	}
 	
 	public IEnumerator criarLetras(object nomeAnimacao, object dados) {
-			string teste = dados.ToString().Replace("@",String.Empty);
-			if(teste != String.Empty){
-				AnimationClip clip = Resources.Load(teste) as AnimationClip;
+			string nomeClip = dados.ToString().Replace("@",String.Empty);
+			if(nomeClip != String.Empty){
+				AnimationClip clip = Resources.Load(nomeClip) as AnimationClip;
 				GetComponent<Animation>().AddClip(clip, nomeAnimacao.ToString());
 				totalAnimacoes ++;
 				// Playback starts when clip "0" is added. Lines are handled in order, so if line
@@ -894,9 +894,9 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 		yield return new WaitForSeconds (1.0f);
 		
 
-		// Both durations are worked out here but not used below. With framesporsegundos at 0.05
+		// Both durations are worked out here but not used below. With segundosPorFrame at 0.05
 		// the results are 0.35 and 0.05 (up to float rounding).
-		float nCalculoDuracaoBlendAnimacao = 0.3f + framesporsegundos;
+		float nCalculoDuracaoBlendAnimacao = 0.3f + segundosPorFrame;
 		
 		float nCalculoDuracaoRepouso = nCalculoDuracaoBlendAnimacao - 0.3f;
 		

@@ -86,10 +86,10 @@ public class PaginaTestes : TesteCena
 		Assert.Single(Regex.Matches(inicio, @"page: startCalsaDex\(\)"));
 		Assert.Single(Regex.Matches(inicio, @"page: CalsaDexInit\(\)"));
 		Assert.Equal(new[] { "Quadril", "Coluna", "Ombro_D", "Pescoco" }, ((ArrayList)Campo("AllOssosHugo")).Cast<string>());
-		Assert.Equal("//translation.example/", Campo("fileNameA"));
+		Assert.Equal("//translation.example/", Campo("urlServidor"));
 		Montar(RuntimePlatform.WindowsEditor);
-		Assert.Equal("http://ws.example/traduzirPorIdComLegenda", Campo("fileNameA"));
+		Assert.Equal("http://ws.example/traduzirPorIdComLegenda", Campo("urlServidor"));
 		Montar(RuntimePlatform.Android);
-		Assert.Equal("http://translation.example/", Campo("fileNameA"));
+		Assert.Equal("http://translation.example/", Campo("urlServidor"));
 	}
 }

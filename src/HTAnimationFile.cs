@@ -50,8 +50,7 @@ public class HTAnimationFile
 		animationData = (string)(data);
 		// Looks up the object named "UNT-CABECA" by name; if no such object is active in the
 		// scene, Find returns null and GetComponent throws.
-		skinMeshR = GameObject.Find("UNT-CABECA").GetComponent("SkinnedMeshRenderer") as SkinnedMeshRenderer;
-		AllOssosHugo = new global::UnityScript.Lang.Array();
+		skinMeshR = GameObject.Find("UNT-CABECA").GetComponent<SkinnedMeshRenderer>();
 		AllOssosHugo = (global::UnityScript.Lang.Array)(ossosHugo);
 		makeLocalAnimation = false;
 	}
@@ -87,7 +86,7 @@ public class HTAnimationFile
 	public virtual string descobrirPath(object objeto)
 	{
 		GameObject PegarObjeto = GameObject.Find((string)(objeto));
-		object full_path;
+		string full_path;
 		if (PegarObjeto)
 		{
 			string temp_path = "/" + (PegarObjeto.name);
@@ -102,7 +101,7 @@ public class HTAnimationFile
 		{
 			full_path = "naoexiste";
 		}
-		return (string)(full_path);
+		return full_path;
 	}
 	
 	/// <summary>

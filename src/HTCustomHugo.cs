@@ -62,10 +62,9 @@ public class HTCustomHugo
 	/// </summary>
 	public virtual void setHugoCutomized()
 	{
-		var me = this;
-		me.setCamisa(tipo_camisa);
-		me.setTexturas(texturaRosto, texturaCamisa, texturaCalca);
-		me.setChapeu(tipo_chapeu);
+		setCamisa(tipo_camisa);
+		setTexturas(texturaRosto, texturaCamisa, texturaCalca);
+		setChapeu(tipo_chapeu);
 	}
 	
 	/// <summary>
@@ -76,37 +75,37 @@ public class HTCustomHugo
 	{
 		if (Equals(tipo, "2"))
 		{
-			(MeshCamisaLonga.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = false;
-			(MeshCamisaLongaSemGravata.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = false;
-			(MeshCamisaCurta.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = true;
-			(MeshKimono.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = false;
-			(MeshCalca.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = true;
+			MeshCamisaLonga.GetComponent<SkinnedMeshRenderer>().enabled = false;
+			MeshCamisaLongaSemGravata.GetComponent<SkinnedMeshRenderer>().enabled = false;
+			MeshCamisaCurta.GetComponent<SkinnedMeshRenderer>().enabled = true;
+			MeshKimono.GetComponent<SkinnedMeshRenderer>().enabled = false;
+			MeshCalca.GetComponent<SkinnedMeshRenderer>().enabled = true;
 		}
 		else if (Equals(tipo, "3"))
 		{
-			(MeshCamisaLongaSemGravata.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = true;
-			(MeshCamisaLonga.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = false;
-			(MeshCamisaCurta.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = false;
-			(MeshKimono.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = false;
-			(MeshCalca.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = true;
+			MeshCamisaLongaSemGravata.GetComponent<SkinnedMeshRenderer>().enabled = true;
+			MeshCamisaLonga.GetComponent<SkinnedMeshRenderer>().enabled = false;
+			MeshCamisaCurta.GetComponent<SkinnedMeshRenderer>().enabled = false;
+			MeshKimono.GetComponent<SkinnedMeshRenderer>().enabled = false;
+			MeshCalca.GetComponent<SkinnedMeshRenderer>().enabled = true;
 		}
 		else if (Equals(tipo, "4"))
 		{
-			(MeshCamisaLongaSemGravata.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = false;
-			(MeshCamisaLonga.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = false;
-			(MeshCamisaCurta.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = false;
-			(MeshKimono.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = true;
-			(MeshCalca.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = false;
+			MeshCamisaLongaSemGravata.GetComponent<SkinnedMeshRenderer>().enabled = false;
+			MeshCamisaLonga.GetComponent<SkinnedMeshRenderer>().enabled = false;
+			MeshCamisaCurta.GetComponent<SkinnedMeshRenderer>().enabled = false;
+			MeshKimono.GetComponent<SkinnedMeshRenderer>().enabled = true;
+			MeshCalca.GetComponent<SkinnedMeshRenderer>().enabled = false;
 			// The kimono always gets its stock texture; setTexturas never assigns one to it.
 			MeshKimono.GetComponent<Renderer>().material.mainTexture = (Resources.Load("texturas/KIMONO_DS") as Texture);
 		}
 		else
 		{
-			(MeshCamisaCurta.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = false;
-			(MeshKimono.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = false;
-			(MeshCamisaLongaSemGravata.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = false;
-			(MeshCamisaLonga.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = true;
-			(MeshCalca.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = true;
+			MeshCamisaCurta.GetComponent<SkinnedMeshRenderer>().enabled = false;
+			MeshKimono.GetComponent<SkinnedMeshRenderer>().enabled = false;
+			MeshCamisaLongaSemGravata.GetComponent<SkinnedMeshRenderer>().enabled = false;
+			MeshCamisaLonga.GetComponent<SkinnedMeshRenderer>().enabled = true;
+			MeshCalca.GetComponent<SkinnedMeshRenderer>().enabled = true;
 		}
 	}
 	
@@ -117,18 +116,18 @@ public class HTCustomHugo
 	{
 		if (Equals(tipo, "1"))
 		{
-			(ChapeuNatal.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = true;
-			(ChapeuPalha.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = false;
+			ChapeuNatal.GetComponent<SkinnedMeshRenderer>().enabled = true;
+			ChapeuPalha.GetComponent<SkinnedMeshRenderer>().enabled = false;
 		}
 		else if (Equals(tipo, "2"))
 		{
-			(ChapeuNatal.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = false;
-			(ChapeuPalha.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = true;
+			ChapeuNatal.GetComponent<SkinnedMeshRenderer>().enabled = false;
+			ChapeuPalha.GetComponent<SkinnedMeshRenderer>().enabled = true;
 		}
 		else
 		{
-			(ChapeuNatal.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = false;
-			(ChapeuPalha.GetComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer).enabled = false;
+			ChapeuNatal.GetComponent<SkinnedMeshRenderer>().enabled = false;
+			ChapeuPalha.GetComponent<SkinnedMeshRenderer>().enabled = false;
 		}
 	}
 	

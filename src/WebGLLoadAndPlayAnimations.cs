@@ -48,7 +48,7 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 	private float segundosPorFrame;
 	private float velocidade;
 	private int maxFrames;
-	private object campoPost;
+	private string campoPost;
 	
 	private object userUID;
 	
@@ -206,7 +206,7 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 		AllOssosHugo = util.getAllOssosHugo(_Player.transform.FindChild("HUGO_UNITY").transform);
 		
 		
-		skinMeshR = (SkinnedMeshRenderer)GameObject.Find("UNT-CABECA").GetComponent("SkinnedMeshRenderer");
+		skinMeshR = GameObject.Find("UNT-CABECA").GetComponent<SkinnedMeshRenderer>();
 		
 		
 		totalAnimacoes = 0;
@@ -232,7 +232,6 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 		tocandoLoop = false;
 		carregando = false;
 
-		// Used only to work out the blend durations in playAnimationSequence.
 		segundosPorFrame = 0.05f;
 		velocidade = 1f;
 
@@ -257,10 +256,8 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 			
 	public void OnGUI(){
 		
-		bool isWebPlayer = true;
-		
-		// The comparison makes this debug GUI appear only when running in the editor.
-		if(isRunningEditor == isWebPlayer){
+		// This debug GUI appears only when running in the editor.
+		if(isRunningEditor){
 
 			stringToEdit = GUI.TextField (new Rect (20, 30, 60, 20), stringToEdit, 5);
 			if(GUI.Button (new Rect (80,30,30,30), "vel")){
@@ -550,7 +547,7 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 	
 		WWWForm form = new WWWForm();
 		
-		form.AddField(campoPost as String, fraseok.ToString());
+		form.AddField(campoPost, fraseok.ToString());
 		
 		if (isRunningWeb) {
 			
@@ -815,10 +812,9 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 		
 			if(resultadoFinal[l].ToString() != String.Empty ){
 				String[] nomeAnimacao = resultadoFinal[l].ToString().Split(","[0]);
-				String nomeGestual = String.Empty;
 				// A non-empty line with no comma throws IndexOutOfRange here, which ends this
 				// coroutine and skips the remaining lines.
-				nomeGestual = nomeAnimacao[1].ToString();
+				String nomeGestual = nomeAnimacao[1].ToString();
 				
 				StartCoroutine (criarLetras(nomeAnimacao[0].ToString(), nomeGestual) );
 
@@ -894,12 +890,6 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 		yield return new WaitForSeconds (1.0f);
 		
 
-		// Both durations are worked out here but not used below. With segundosPorFrame at 0.05
-		// the results are 0.35 and 0.05 (up to float rounding).
-		float nCalculoDuracaoBlendAnimacao = 0.3f + segundosPorFrame;
-		
-		float nCalculoDuracaoRepouso = nCalculoDuracaoBlendAnimacao - 0.3f;
-		
 		bool isFirst = false;
 
 		totalAnimacoesTocadas = 0;
@@ -913,9 +903,7 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 
 			while(pararAnimacoes == false){
 				
-				object animaAtual = null;
-				
-				animaAtual = totalAnimacoesTocadas.ToString();
+				string animaAtual = totalAnimacoesTocadas.ToString();
 				
 				// The first pass only plays "repouso" and starts the subtitle marquee, without
 				// advancing the counter. Numbered clips play from the second pass onward.
@@ -931,11 +919,11 @@ public class WebGLLoadAndPlayAnimations : MonoBehaviour
 					
 					// A missing key is not counted: the loop waits a frame for it, as clips
 					// built later are added while the sequence is already running.
-					if(GetComponent<Animation>()[animaAtual as String]){
+					if(GetComponent<Animation>()[animaAtual]){
 
-						GetComponent<Animation>()[animaAtual as String].wrapMode = WrapMode.ClampForever; 
-						GetComponent<Animation>().CrossFade(animaAtual as String);
-						yield return new WaitForSeconds ( GetComponent<Animation>()[animaAtual as String].length);
+						GetComponent<Animation>()[animaAtual].wrapMode = WrapMode.ClampForever; 
+						GetComponent<Animation>().CrossFade(animaAtual);
+						yield return new WaitForSeconds ( GetComponent<Animation>()[animaAtual].length);
 						
 						totalAnimacoesTocadas ++;
 					}else{

@@ -131,8 +131,6 @@ public class showSettings : MonoBehaviour {
 							GUI.DrawTexture (new Rect (tx, ty, tw, th), texturaBox, ScaleMode.ScaleToFit, true);
 						
 						float barWidth = tw / 2;
-						// Unused below; with vS at 2 it would be four times the box height.
-						float barHeight = th * 2 * vS ;
 						float barX = (tw - barWidth) / 2;
 						float barY = th / 2.4f;
 						GUI.skin.horizontalSliderThumb.fixedWidth = widthBox * 0.5f / 6;
@@ -251,7 +249,6 @@ public class showSettings : MonoBehaviour {
 					Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
 					RaycastHit hit = new RaycastHit();
 					Vector2 touchDeltaPosition ;
-					float rotationY ;
 			
 		
 					//verificar se colidiu com algum objetos
@@ -267,10 +264,6 @@ public class showSettings : MonoBehaviour {
 							//verificar se o touch é o que move e nao seja um tap
 							if(Input.GetTouch(0).phase == TouchPhase.Moved){
 								
-								// Unused; the same value is passed to Rotate below.
-								rotationY = -touchDeltaPosition.x * speed;
-								
-							
 								//rodar o hugo verticalmete
 								_Player.transform.Rotate(0, -touchDeltaPosition.x * speed , 0);
 			            		

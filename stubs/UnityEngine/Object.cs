@@ -44,9 +44,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-		public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-		public Component GetComponent(string type) => components.FirstOrDefault(c => IsNamed(c.GetType(), type));
-		static bool IsNamed(Type t, string name) => t != null && (t.Name == name || IsNamed(t.BaseType, name));
 
 		/// <summary>Calls the method on every MonoBehaviour of the object; one that returns IEnumerator starts as a coroutine.</summary>
 		public void SendMessage(string methodName, object value = null)
